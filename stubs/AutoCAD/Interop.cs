@@ -13,7 +13,7 @@ namespace Autodesk.AutoCAD.Interop
     public class AcadMenuGroups : List<AcadMenuGroup>
     {
         public AcadMenuGroups() { Add(new AcadMenuGroup()); }
-        public AcadMenuGroup Item(int Index) { return this[Index]; }
+        public AcadMenuGroup Item(int index) { return this[index]; }
     }
 
     public class AcadMenuGroup
@@ -23,9 +23,9 @@ namespace Autodesk.AutoCAD.Interop
 
     public class AcadPopupMenus : List<AcadPopupMenu>
     {
-        public AcadPopupMenu Add(string MenuName)
+        public AcadPopupMenu Add(string menuName)
         {
-            AcadPopupMenu menu = new AcadPopupMenu(MenuName);
+            AcadPopupMenu menu = new AcadPopupMenu(menuName);
             Add(menu);
             return menu;
         }
@@ -39,23 +39,23 @@ namespace Autodesk.AutoCAD.Interop
         public AcadPopupMenu(string name) { Name = name; }
         public string Name { get; }
 
-        public AcadPopupMenuItem AddMenuItem(int Index, string Label, string Macro)
+        public AcadPopupMenuItem AddMenuItem(int index, string label, string macro)
         {
-            return Put(Index, new AcadPopupMenuItem(Label, Macro, null));
+            return Put(index, new AcadPopupMenuItem(label, macro, null));
         }
-        public AcadPopupMenu AddSubMenu(int Index, string Label)
+        public AcadPopupMenu AddSubMenu(int index, string label)
         {
-            return Put(Index, new AcadPopupMenuItem(Label, null, new AcadPopupMenu(Label))).SubMenu;
+            return Put(index, new AcadPopupMenuItem(label, null, new AcadPopupMenu(label))).SubMenu;
         }
         // A separator has no label.
-        public AcadPopupMenuItem AddSeparator(int Index)
+        public AcadPopupMenuItem AddSeparator(int index)
         {
-            return Put(Index, new AcadPopupMenuItem(null, null, null));
+            return Put(index, new AcadPopupMenuItem(null, null, null));
         }
-        public void InsertInMenuBar(int Index)
+        public void InsertInMenuBar(int index)
         {
             AcadMenuBar bar = ((AcadApplication)ApplicationServices.Application.AcadApplication).MenuBar;
-            bar.Insert(Math.Min(Index, bar.Count), this);
+            bar.Insert(Math.Min(index, bar.Count), this);
         }
         private AcadPopupMenuItem Put(int index, AcadPopupMenuItem item)
         {
